@@ -9,7 +9,9 @@ namespace BitmapFontEd
     /// The zoomed pixel editor. Shows one glyph as a grid of square cells and paints into that
     /// same BitmapChar through its indexer, so the glyph's Changed flag tells MainForm of an
     /// edit. The left button paints the foreground colour, the middle button the background
-    /// colour. Two swatches beside the grid show those colours and open AlphaColourDialog.
+    /// colour. Two swatches beside the grid show those colours and open AlphaColourDialog. The
+    /// right button opens the CopyMenu, whose Mark and Copy and Paste modes the left button then
+    /// carries out.
     /// </summary>
     public class GfxEditor : System.Windows.Forms.UserControl
     {
@@ -20,6 +22,14 @@ namespace BitmapFontEd
         /// The button that is painting while it is held, or None.
         /// </summary>
         private MouseButtons m_painting = MouseButtons.None;
+        private CopyMenu m_copyMenu = new CopyMenu();
+        /// <summary>
+        /// The cells last copied, or null. It outlives a change of glyph.
+        /// </summary>
+        private BitmapChar m_copy;
+        private bool m_marking;
+        private Point m_markStart;
+        private Point m_markEnd;
         private System.Windows.Forms.Label m_foreSwatch;
         private System.Windows.Forms.Label m_backSwatch;
         private System.Windows.Forms.Label m_foreLabel;
@@ -156,10 +166,107 @@ namespace BitmapFontEd
             }
         }
 
+        /// <summary>
+        /// Gives the marked rectangle of cells, corners included, in either drag direction.
+        /// </summary>
+        private Rectangle MarkedCells
+        {
+            get
+            {
+                return Rectangle.FromLTRB(Math.Min(m_markStart.X, m_markEnd.X),
+                    Math.Min(m_markStart.Y, m_markEnd.Y),
+                    Math.Max(m_markStart.X, m_markEnd.X) + 1,
+                    Math.Max(m_markStart.Y, m_markEnd.Y) + 1);
+            }
+        }
+
+        /// <summary>
+        /// Copies the marked cells, clipped to the glyph, into the copy buffer.
+        /// </summary>
+        private void CopyMarked()
+        {
+            Rectangle r = Rectangle.Intersect(MarkedCells, new Rectangle(0, 0, m_char.Width, m_char.Height));
+            if (r.Width > 0 && r.Height > 0)
+            {
+                m_copy = new BitmapChar(r.Width, r.Height);
+                for (int x = 0; x < r.Width; x++)
+                {
+                    for (int y = 0; y < r.Height; y++)
+                    {
+                        m_copy[x, y] = m_char[r.X + x, r.Y + y];
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Pastes the copy buffer with the cell (x, y) as the anchor that the menu's gravity
+        /// names. A transparent paste skips the buffer's cells with zero alpha. Cells that fall
+        /// outside the glyph are dropped.
+        /// </summary>
+        private void Paste(int x, int y, bool transparent)
+        {
+            int w = m_copy.Width;
+            int h = m_copy.Height;
+            switch (m_copyMenu.Gravity)
+            {
+                case CopyMenu.EGravity.eTopRight:
+                    x -= w - 1;
+                    break;
+                case CopyMenu.EGravity.eBottomLeft:
+                    y -= h - 1;
+                    break;
+                case CopyMenu.EGravity.eBottomRight:
+                    x -= w - 1;
+                    y -= h - 1;
+                    break;
+                case CopyMenu.EGravity.eCentre:
+                    x -= w / 2;
+                    y -= h / 2;
+                    break;
+            }
+            for (int bx = 0; bx < w; bx++)
+            {
+                for (int by = 0; by < h; by++)
+                {
+                    int tx = x + bx;
+                    int ty = y + by;
+                    if (tx >= 0 && ty >= 0 && tx < m_char.Width && ty < m_char.Height &&
+                        (!transparent || m_copy[bx, by].A != 0))
+                    {
+                        m_char[tx, ty] = m_copy[bx, by];
+                    }
+                }
+            }
+        }
+
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);
-            if (e.Button == MouseButtons.Left || e.Button == MouseButtons.Middle)
+            int x, y;
+            CellAt(e.X, e.Y, out x, out y);
+            CopyMenu.EMode mode = m_copyMenu.Mode;
+            if (e.Button == MouseButtons.Right)
+            {
+                m_copyMenu.AllowPaste = m_copy != null;
+                m_copyMenu.Show(this, e.X, e.Y);
+            }
+            else if (e.Button == MouseButtons.Left && mode == CopyMenu.EMode.eMark)
+            {
+                m_marking = true;
+                m_markStart = m_markEnd = new Point(x, y);
+                Invalidate();
+            }
+            else if (e.Button == MouseButtons.Left && mode != CopyMenu.EMode.eNothing)
+            {
+                if (m_char != null && m_copy != null)
+                {
+                    Paste(x, y, mode == CopyMenu.EMode.ePasteTransparent);
+                    Invalidate();
+                }
+                m_copyMenu.Mode = CopyMenu.EMode.eNothing;
+            }
+            else if (e.Button == MouseButtons.Left || e.Button == MouseButtons.Middle)
             {
                 m_painting = e.Button;
                 PaintAt(e.X, e.Y);
@@ -169,7 +276,14 @@ namespace BitmapFontEd
         protected override void OnMouseMove(MouseEventArgs e)
         {
             base.OnMouseMove(e);
-            if (m_painting != MouseButtons.None)
+            if (m_marking)
+            {
+                int x, y;
+                CellAt(e.X, e.Y, out x, out y);
+                m_markEnd = new Point(x, y);
+                Invalidate();
+            }
+            else if (m_painting != MouseButtons.None)
             {
                 PaintAt(e.X, e.Y);
             }
@@ -178,6 +292,16 @@ namespace BitmapFontEd
         protected override void OnMouseUp(MouseEventArgs e)
         {
             base.OnMouseUp(e);
+            if (m_marking && e.Button == MouseButtons.Left)
+            {
+                m_marking = false;
+                if (m_char != null)
+                {
+                    CopyMarked();
+                }
+                m_copyMenu.Mode = CopyMenu.EMode.eNothing;
+                Invalidate();
+            }
             m_painting = MouseButtons.None;
         }
 
@@ -196,7 +320,7 @@ namespace BitmapFontEd
             int cell = Cell;
             int w = m_char.Width * cell;
             int h = m_char.Height * cell;
-            using (HatchBrush check = new HatchBrush(HatchStyle.SmallCheckerBoard, Color.Silver, Color.White))
+            using (HatchBrush check = new HatchBrush(HatchStyle.SmallCheckerBoard, Color.DarkGray, Color.LightGray))
             {
                 g.FillRectangle(check, 0, 0, w, h);
             }
@@ -219,6 +343,14 @@ namespace BitmapFontEd
                 g.DrawLine(Pens.Gray, 0, y * cell, w, y * cell);
             }
             g.DrawRectangle(Pens.Black, 0, 0, w, h);
+            if (m_marking)
+            {
+                Rectangle r = MarkedCells;
+                using (Pen pen = new Pen(Color.Red, 2))
+                {
+                    g.DrawRectangle(pen, r.X * cell, r.Y * cell, r.Width * cell, r.Height * cell);
+                }
+            }
         }
 
         /// <summary>
