@@ -649,7 +649,7 @@ namespace BitmapFontEd {
   			}
   			// Runs whether the dialog was cancelled or loading failed, so the editor always
   			// reloads from the current list.
-  			m_edit.BitmapChar = m_chars[m_selected];
+  			m_edit.BitmapChar = new BitmapChar(m_chars[m_selected]);
   		}
   	}
   	
@@ -659,6 +659,7 @@ namespace BitmapFontEd {
   		using (FileStream file = File.Open(m_path, FileMode.Create, FileAccess.ReadWrite)) {
   			try {
   				m_chars.Output(file);
+  				m_edit.BitmapChar = new BitmapChar(m_chars[m_selected]);
   				file.Close();
   			} catch (Exception err) {
   				Util.Error("Error writing " + m_path + ":\n" + err.Message);
@@ -675,6 +676,7 @@ namespace BitmapFontEd {
   			using (FileStream file = File.Open(dialog.FileName, FileMode.Create, FileAccess.ReadWrite)) {
   				try {
   					m_chars.Output(file);
+  					m_edit.BitmapChar = new BitmapChar(m_chars[m_selected]);
   					m_path = dialog.FileName;
   					m_save.Enabled = true;
   					file.Close();
