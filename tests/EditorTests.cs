@@ -149,5 +149,52 @@ namespace BitmapFontEd.Tests
             Assert.Equal(Color.Red, b[2, 2]);
             Assert.Equal(0, b[3, 3].A);
         }
+    
+        [Fact]
+        public void SwatchesChooseThePaintColoursAndCancelKeepsThem()
+        {
+            GfxEditor edit = new GfxEditor();
+            BitmapChar ch = new BitmapChar(8, 8);
+            edit.BitmapChar = ch;
+            using (Answers answers = new Answers())
+            {
+                answers.Then("OK", f => Ui.Press(Ui.Field<Label>(f, "m_common3")));
+                Ui.Press(Ui.Field<Label>(edit, "m_foreSwatch"));
+                answers.Then("Cancel", f => ((AlphaColourDialog)f).Color = Color.Blue);
+                Ui.Press(Ui.Field<Label>(edit, "m_backSwatch"));
+            }
+            Click(edit, MouseButtons.Left, 1, 1);
+            Assert.Equal(Color.Red.ToArgb(), ch[1, 1].ToArgb());
+            Assert.Equal(Color.Transparent, edit.SelectedBackground);
+
+            using (Answers answers = new Answers())
+            {
+                answers.Then("OK", f => ((AlphaColourDialog)f).Color = Color.Blue);
+                Ui.Press(Ui.Field<Label>(edit, "m_backSwatch"));
+            }
+            Click(edit, MouseButtons.Middle, 1, 1);
+            Assert.Equal(Color.Blue.ToArgb(), ch[1, 1].ToArgb());
+        }
+
+        [Fact]
+        public void ColourDialogTakesSlidersAndNamedColoursAndCanForceOpaque()
+        {
+            AlphaColourDialog dlg = new AlphaColourDialog("Colour");
+            dlg.Color = Color.FromArgb(100, 1, 2, 3);
+            Assert.Equal(Color.FromArgb(100, 1, 2, 3), dlg.Color);
+
+            TrackBar red = Ui.Field<TrackBar>(dlg, "m_redSlider");
+            red.Value = 200;
+            typeof(TrackBar).GetMethod("OnScroll", Ui.PRIVATE).Invoke(red, new object[] { System.EventArgs.Empty });
+            Assert.Equal(Color.FromArgb(100, 200, 2, 3), dlg.Color);
+
+            Ui.Field<ComboBox>(dlg, "m_named").SelectedItem = "Red";
+            Assert.Equal(Color.Red.ToArgb(), dlg.Color.ToArgb());
+
+            dlg.Color = Color.FromArgb(100, 1, 2, 3);
+            dlg.AllowAlpha = false;
+            dlg.Color = Color.FromArgb(50, 1, 2, 3);
+            Assert.Equal(255, dlg.Color.A);
+        }
     }
 }
