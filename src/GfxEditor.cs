@@ -150,7 +150,15 @@ namespace BitmapFontEd
         {
             x = (int)Math.Floor((double)px / Cell);
             y = (int)Math.Floor((double)py / Cell);
-            return m_char != null && x >= 0 && y >= 0 && x < m_char.Width && y < m_char.Height;
+            return m_char != null && Inside(x, y);
+        }
+
+        /// <summary>
+        /// Tells whether the cell (x, y) lies in the glyph.
+        /// </summary>
+        private bool Inside(int x, int y)
+        {
+            return x >= 0 && y >= 0 && x < m_char.Width && y < m_char.Height;
         }
 
         /// <summary>
@@ -231,8 +239,7 @@ namespace BitmapFontEd
                 {
                     int tx = x + bx;
                     int ty = y + by;
-                    if (tx >= 0 && ty >= 0 && tx < m_char.Width && ty < m_char.Height &&
-                        (!transparent || m_copy[bx, by].A != 0))
+                    if (Inside(tx, ty) && (!transparent || m_copy[bx, by].A != 0))
                     {
                         m_char[tx, ty] = m_copy[bx, by];
                     }
