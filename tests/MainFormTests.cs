@@ -37,6 +37,14 @@ namespace BitmapFontEd.Tests
             Ui.Press(Get<object>(control));
         }
 
+        /// <summary>
+        /// Gives the form a file path, which Save writes and the file dialogs start from.
+        /// </summary>
+        private void SetPath(string path)
+        {
+            typeof(MainForm).GetField("m_path", Ui.PRIVATE).SetValue(m_form, path);
+        }
+
         private GfxEditor Edit
         {
             get { return Get<GfxEditor>("m_edit"); }
@@ -124,7 +132,7 @@ namespace BitmapFontEd.Tests
             string path = TempPath();
             try
             {
-                typeof(MainForm).GetField("m_path", Ui.PRIVATE).SetValue(m_form, path);
+                SetPath(path);
                 EditorTests.Click(Edit, MouseButtons.Left, 1, 1);
                 Press("m_save");
                 Assert.False(Chars.Changed || Edit.BitmapChar.Changed);
@@ -165,7 +173,7 @@ namespace BitmapFontEd.Tests
             {
                 font.Output(file);
             }
-            typeof(MainForm).GetField("m_path", Ui.PRIVATE).SetValue(m_form, path);
+            SetPath(path);
             m_answers.Then("Open");
             Press("m_open");
             File.Delete(path);
@@ -189,7 +197,7 @@ namespace BitmapFontEd.Tests
             string path = TempPath();
             File.WriteAllBytes(path, bytes.Take(bytes.Length - cut).ToArray());
             BitmapCharList font = Chars;
-            typeof(MainForm).GetField("m_path", Ui.PRIVATE).SetValue(m_form, path);
+            SetPath(path);
             m_answers.Then("Open").Then("OK");
             Press("m_open");
             File.Delete(path);
@@ -203,7 +211,7 @@ namespace BitmapFontEd.Tests
         {
             Store(0, Ui.Glyph(SHAPE));
             string path = TempPath();
-            typeof(MainForm).GetField("m_path", Ui.PRIVATE).SetValue(m_form, path);
+            SetPath(path);
             m_answers.Then("Save");
             Press("m_saveAs");
             byte[] bytes = File.ReadAllBytes(path);
