@@ -933,6 +933,7 @@ namespace BitmapFontEd {
   			AlphaColourDialog cdlg = new AlphaColourDialog("Font Colour");
   			cdlg.Color = Color.White;
   			if (cdlg.ShowDialog() == DialogResult.OK) {
+  				FetchEdit();
   				// For future BitmapChar resizing
   				int max_height = int.MinValue;
   
@@ -985,6 +986,7 @@ namespace BitmapFontEd {
   		}
   		
   		// Find out how much bitmaps must be scrolled by
+  		FetchEdit();
   		foreach(BitmapChar ch in m_chars) {
   			if (ch.FirstUsedColumn != -1)
   				dy = Math.Min(ch.FirstUsedRow-gap, dy);
@@ -1000,7 +1002,6 @@ namespace BitmapFontEd {
   		
   		// Get confirmation
   		if (Util.YesNo("Characters will be scrolled up by "+ dy + " row(s)\nand left by " + dx + " column(s)\n\nContinue?")) {
-  			FetchEdit();
   			foreach(BitmapChar ch in m_chars) {
   				// Negative offsets move the content up and left.
   				ch.Scroll(-dx, -dy);

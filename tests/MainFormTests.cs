@@ -267,15 +267,23 @@ namespace BitmapFontEd.Tests
         }
 
         [Theory]
-        [InlineData("No", "3,4 5,2 0,2 2,0")]
-        [InlineData("Yes", "3,4 5,2 1,3 3,1")]
-        public void AlignTopLeftScrollsAllBySmallestOffsets(string gap, string cells)
+        [InlineData("No", "3,4 5,2 0,2 2,0", true)]
+        [InlineData("Yes", "3,4 5,2 1,3 3,1", false)]
+        public void AlignTopLeftScrollsAllBySmallestOffsets(string gap, string cells, bool unstoredEdit)
         {
             int[] c = cells.Split(' ', ',').Select(int.Parse).ToArray();
             Store(33, new BitmapChar());
             Chars[33][c[0], c[1]] = Color.White;
-            Store(40, new BitmapChar());
-            Chars[40][c[2], c[3]] = Color.White;
+            if (unstoredEdit)
+            {
+                Get<NumericUpDown>("m_codeSelect").Value = 72;
+                EditorTests.Click(Edit, MouseButtons.Left, c[2], c[3]);
+            }
+            else
+            {
+                Store(40, new BitmapChar());
+                Chars[40][c[2], c[3]] = Color.White;
+            }
             Chars.Changed = false;
             m_answers.Then(gap).Then("Yes");
             Press("m_topleft");
@@ -420,13 +428,14 @@ namespace BitmapFontEd.Tests
         [Fact]
         public void GrabFontDrawsCodes33To126AtOneHeight()
         {
+            EditorTests.Click(Edit, MouseButtons.Left, 1, 1);
             m_answers.Then("OK").Then("OK", Red);
             Press("m_grabFont");
             BitmapChar a = Chars[33];
             Assert.Equal(a.Width - 2, a.LastUsedColumn);
             Color strongest = Enumerable.Range(0, a.Width * a.Height).Select(i => a[i % a.Width, i / a.Width]).OrderBy(c => -c.A).First();
             Assert.Equal(Color.Red.ToArgb() & 0xffffff, strongest.ToArgb() & 0xffffff);
-            Assert.Equal(-1, Chars[0].FirstUsedRow);
+            Assert.Equal("1,1", Chars[0].FirstUsedColumn + "," + Chars[0].FirstUsedRow);
             Assert.All(Chars.Cast<BitmapChar>(), ch => Assert.Equal(a.Height, ch.Height));
             Assert.Contains(Chars.Cast<BitmapChar>(), ch => ch.LastUsedRow == a.Height - 2);
         }
