@@ -987,6 +987,7 @@ namespace BitmapFontEd {
   		
   		// Find out how much bitmaps must be scrolled by
   		FetchEdit();
+  		m_edit.BitmapChar = new BitmapChar(m_chars[m_selected]);
   		foreach(BitmapChar ch in m_chars) {
   			if (ch.FirstUsedColumn != -1)
   				dy = Math.Min(ch.FirstUsedRow-gap, dy);

@@ -298,11 +298,16 @@ namespace BitmapFontEd.Tests
             Store(33, new BitmapChar());
             Chars[33][0, 3] = Color.White;
             Chars[40][4, 0] = Color.White;
+            EditorTests.Click(Edit, MouseButtons.Left, 5, 5);
             m_answers.Then("No").Then("OK");
             Press("m_topleft");
             Assert.Equal("Bitmap Font Editor", m_answers.Titles[1]);
             Assert.Equal(3, Chars[33].FirstUsedRow);
             Assert.Equal(4, Chars[40].FirstUsedColumn);
+            EditorTests.Click(Edit, MouseButtons.Left, 6, 6);
+            Press("m_revert");
+            Assert.Equal(0, Edit.BitmapChar[6, 6].A);
+            Assert.Equal(255, Edit.BitmapChar[5, 5].A);
         }
 
         [Theory]
