@@ -636,15 +636,15 @@ namespace BitmapFontEd {
   			dialog.FileName = m_path;
   			dialog.Filter = "Bitmap Font Files (*.bmf)|*.bmf|All files (*.*)|*.*";
   			if (dialog.ShowDialog() == DialogResult.OK) {
-  				using (FileStream file = File.Open(dialog.FileName, FileMode.Open)) {
-  					try {
+  				try {
+  					using (FileStream file = File.Open(dialog.FileName, FileMode.Open, FileAccess.Read)) {
   						m_chars = BitmapCharList.Input(file);
   						m_path = dialog.FileName;
   						m_save.Enabled = true;
   						file.Close();
-  					} catch (Exception err) {
-  						Util.Error("Error opening " + dialog.FileName + ":\n" + err.Message);
   					}
+  				} catch (Exception err) {
+  					Util.Error("Error opening " + dialog.FileName + ":\n" + err.Message);
   				}
   			}
   			// Runs whether the dialog was cancelled or loading failed, so the editor always
@@ -656,14 +656,14 @@ namespace BitmapFontEd {
   	void OnSave(object sender, System.EventArgs e) {
   		FetchEdit();
   		// FileMode.Create truncates an existing file before writing.
-  		using (FileStream file = File.Open(m_path, FileMode.Create, FileAccess.ReadWrite)) {
-  			try {
+  		try {
+  			using (FileStream file = File.Open(m_path, FileMode.Create, FileAccess.ReadWrite)) {
   				m_chars.Output(file);
   				m_edit.BitmapChar = new BitmapChar(m_chars[m_selected]);
   				file.Close();
-  			} catch (Exception err) {
-  				Util.Error("Error writing " + m_path + ":\n" + err.Message);
   			}
+  		} catch (Exception err) {
+  			Util.Error("Error writing " + m_path + ":\n" + err.Message);
   		}
   	}
   	
@@ -673,16 +673,16 @@ namespace BitmapFontEd {
   		dialog.Filter = "Bitmap Font Files (*.bmf)|*.bmf|All files (*.*)|*.*";
   		if (dialog.ShowDialog() == DialogResult.OK) {
   			FetchEdit();
-  			using (FileStream file = File.Open(dialog.FileName, FileMode.Create, FileAccess.ReadWrite)) {
-  				try {
+  			try {
+  				using (FileStream file = File.Open(dialog.FileName, FileMode.Create, FileAccess.ReadWrite)) {
   					m_chars.Output(file);
   					m_edit.BitmapChar = new BitmapChar(m_chars[m_selected]);
   					m_path = dialog.FileName;
   					m_save.Enabled = true;
   					file.Close();
-  				} catch (Exception err) {
-  					Util.Error("Error writing " + dialog.FileName + ":\n" + err.Message);
   				}
+  			} catch (Exception err) {
+  				Util.Error("Error writing " + dialog.FileName + ":\n" + err.Message);
   			}
   		}
   	}
@@ -939,8 +939,8 @@ namespace BitmapFontEd {
   
   				try {
   					// Grab glyphs
-  					Bitmap bmp = new Bitmap(32, 32, PixelFormat.Format32bppArgb);
-  					SolidBrush brush = new SolidBrush(cdlg.Color);
+  					using(Bitmap bmp = new Bitmap(32, 32, PixelFormat.Format32bppArgb))
+  					using(SolidBrush brush = new SolidBrush(cdlg.Color))
   					using(Graphics gfx = Graphics.FromImage(bmp)) {
   						// Starts at 33, so the space glyph (index 0) is left as it is. Glyph code
   						// ch is stored at index ch - 32.

@@ -141,6 +141,15 @@ namespace BitmapFontEd.Tests
                 Press("m_revert");
                 Assert.Equal(Color.White.ToArgb(), Edit.BitmapChar[1, 1].ToArgb());
                 Assert.Equal(0, Edit.BitmapChar[2, 2].A);
+
+                EditorTests.Click(Edit, MouseButtons.Left, 3, 3);
+                using (File.Open(path, FileMode.Open, FileAccess.Read, FileShare.None))
+                {
+                    m_answers.Then("OK");
+                    Press("m_save");
+                }
+                Assert.Equal("Bitmap Font Editor - ERROR", m_answers.Titles[0]);
+                Assert.True(Chars.Changed);
             }
             finally
             {
