@@ -49,13 +49,11 @@ namespace BitmapFontEd
             this.m_width = old.m_width;
             this.m_height = old.m_height;
             this.m_data = new Color[this.m_width, this.m_height];
-            // The outer index runs over columns despite its name, so the [y, x] order still
-            // matches the [x, y] layout of m_data.
-            for(int y=0; y<this.m_width; y++)
+            for(int x=0; x<this.m_width; x++)
             {
-                for(int x=0; x<this.m_height; x++)
+                for(int y=0; y<this.m_height; y++)
                 {
-                    this.m_data[y, x] = old.m_data[y, x];
+                    this.m_data[x, y] = old.m_data[x, y];
                 }
             }
             this.m_changed = old.m_changed;
@@ -200,12 +198,11 @@ namespace BitmapFontEd
             // Only the overlap is copied. Resizing 16x16 to 8x20 keeps columns 0-7 and rows 0-15,
             // and rows 16-19 stay transparent. Shrinking discards the rest for good.
             int h = Math.Min(height, m_height);
-            // The outer index runs over the width here too, matching data[x, y].
-            for(int yp=0; yp<w; yp++)
+            for(int xp=0; xp<w; xp++)
             {
-                for(int xp=0;xp<h; xp++)
+                for(int yp=0;yp<h; yp++)
                 {
-                    data[yp, xp] = m_data[yp, xp];
+                    data[xp, yp] = m_data[xp, yp];
                 }
             }
             
