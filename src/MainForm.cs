@@ -989,9 +989,9 @@ namespace BitmapFontEd {
   		FetchEdit();
   		m_edit.BitmapChar = new BitmapChar(m_chars[m_selected]);
   		foreach(BitmapChar ch in m_chars) {
-  			if (ch.FirstUsedColumn != -1)
-  				dy = Math.Min(ch.FirstUsedRow-gap, dy);
   			if (ch.FirstUsedRow != -1)
+  				dy = Math.Min(ch.FirstUsedRow-gap, dy);
+  			if (ch.FirstUsedColumn != -1)
   				dx = Math.Min(ch.FirstUsedColumn-gap, dx);
   		}
   		
