@@ -1039,23 +1039,23 @@ namespace BitmapFontEd {
   	}
   	
   	void OnAutoHeight(object sender, System.EventArgs e) {
-  		bool equal = false;
+  		bool ownHeights = false;
   		System.Windows.Forms.DialogResult result = Util.YesNoCancel("Set all characters to the same height?");
   		
   		// Test setting all characters to the same height
   		switch(result) {
   			case System.Windows.Forms.DialogResult.Yes:
-  				equal = false;
+  				ownHeights = false;
   				break;
   			case System.Windows.Forms.DialogResult.No:
-  				equal = true;
+  				ownHeights = true;
   				break;
   			default:
   				return;
   		}
   		
   		FetchEdit();
-  		if (equal) {
+  		if (ownHeights) {
   			// Single characters to their own heights
   			foreach(BitmapChar ch in m_chars) {
   				// Height is the last used row plus 1, clamped to the range 1 to 32. For example, a
